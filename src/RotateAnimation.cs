@@ -1,0 +1,14 @@
+using UnityEngine;
+
+public class RotateAnimation : MonoBehaviour {
+
+	public Vector3 rotateSpeed;
+
+	/// <summary>
+	/// Rotates by rotateSpeed degrees every physics step, so speed follows the fixed timestep
+	/// rather than frame rate.
+	/// </summary>
+	void FixedUpdate () {
+		transform.Rotate ( rotateSpeed );
+	}
+}
