@@ -31,61 +31,61 @@ public class StageSelect : MonoBehaviour {
     public void OnCostumeSwitch ()
     {
         
-        // Every case assigns the same costume back to the field, so the switch leaves costume
-        // unchanged and the saved value does not change.
+        // Each case moves on to the next costume and COSTUME_NUM_25 wraps back to COSTUME_NUM_01;
+        // the new costume is then saved and shown.
         switch(costume){
 	        case TreasureButton.COSTUME.COSTUME_NUM_01:
-	        	costume = TreasureButton.COSTUME.COSTUME_NUM_01;break;
+	        	costume = TreasureButton.COSTUME.COSTUME_NUM_02;break;
 	        case TreasureButton.COSTUME.COSTUME_NUM_02:
-	         	costume = TreasureButton.COSTUME.COSTUME_NUM_02;break;
+	         	costume = TreasureButton.COSTUME.COSTUME_NUM_03;break;
 	        case TreasureButton.COSTUME.COSTUME_NUM_03:
-	        	costume = TreasureButton.COSTUME.COSTUME_NUM_03;break;
+	        	costume = TreasureButton.COSTUME.COSTUME_NUM_04;break;
 	        case TreasureButton.COSTUME.COSTUME_NUM_04:
-	         	costume = TreasureButton.COSTUME.COSTUME_NUM_04;break;
+	         	costume = TreasureButton.COSTUME.COSTUME_NUM_05;break;
 	        case TreasureButton.COSTUME.COSTUME_NUM_05:
-	        	costume = TreasureButton.COSTUME.COSTUME_NUM_05;break;
+	        	costume = TreasureButton.COSTUME.COSTUME_NUM_06;break;
 	        case TreasureButton.COSTUME.COSTUME_NUM_06:
-	         	costume = TreasureButton.COSTUME.COSTUME_NUM_06;break;
+	         	costume = TreasureButton.COSTUME.COSTUME_NUM_07;break;
 	        case TreasureButton.COSTUME.COSTUME_NUM_07:
-	        	costume = TreasureButton.COSTUME.COSTUME_NUM_07;break;
+	        	costume = TreasureButton.COSTUME.COSTUME_NUM_08;break;
 	        case
 	
 	TreasureButton.COSTUME.COSTUME_NUM_08:
-	         	costume = TreasureButton.COSTUME.COSTUME_NUM_08;break;
+	         	costume = TreasureButton.COSTUME.COSTUME_NUM_09;break;
 	        case TreasureButton.COSTUME.COSTUME_NUM_09:
-	        	costume = TreasureButton.COSTUME.COSTUME_NUM_09;break;
+	        	costume = TreasureButton.COSTUME.COSTUME_NUM_10;break;
 	        case TreasureButton.COSTUME.COSTUME_NUM_10:
-	         	costume = TreasureButton.COSTUME.COSTUME_NUM_10;break;
+	         	costume = TreasureButton.COSTUME.COSTUME_NUM_11;break;
 	        case TreasureButton.COSTUME.COSTUME_NUM_11:
-	        	costume = TreasureButton.COSTUME.COSTUME_NUM_11;break;
+	        	costume = TreasureButton.COSTUME.COSTUME_NUM_12;break;
 	        case TreasureButton.COSTUME.COSTUME_NUM_12:
-	         	costume = TreasureButton.COSTUME.COSTUME_NUM_12;break;
+	         	costume = TreasureButton.COSTUME.COSTUME_NUM_13;break;
 	        case TreasureButton.COSTUME.COSTUME_NUM_13:
-	        	costume = TreasureButton.COSTUME.COSTUME_NUM_13;break;
+	        	costume = TreasureButton.COSTUME.COSTUME_NUM_14;break;
 	        case TreasureButton.COSTUME.COSTUME_NUM_14:
-	         	costume = TreasureButton.COSTUME.COSTUME_NUM_14;break;
-	        case TreasureButton.COSTUME.COSTUME_NUM_15:
 	         	costume = TreasureButton.COSTUME.COSTUME_NUM_15;break;
+	        case TreasureButton.COSTUME.COSTUME_NUM_15:
+	         	costume = TreasureButton.COSTUME.COSTUME_NUM_16;break;
 	        case TreasureButton.COSTUME.COSTUME_NUM_16:
-	        	costume = TreasureButton.COSTUME.COSTUME_NUM_16;break;
+	        	costume = TreasureButton.COSTUME.COSTUME_NUM_17;break;
 	        case TreasureButton.COSTUME.COSTUME_NUM_17:
-	         	costume = TreasureButton.COSTUME.COSTUME_NUM_17;break;
+	         	costume = TreasureButton.COSTUME.COSTUME_NUM_18;break;
 	        case TreasureButton.COSTUME.COSTUME_NUM_18:
-	        	costume = TreasureButton.COSTUME.COSTUME_NUM_18;break;
+	        	costume = TreasureButton.COSTUME.COSTUME_NUM_19;break;
 	        case TreasureButton.COSTUME.COSTUME_NUM_19:
-	         	costume = TreasureButton.COSTUME.COSTUME_NUM_19;break;
+	         	costume = TreasureButton.COSTUME.COSTUME_NUM_20;break;
 	        case TreasureButton.COSTUME.COSTUME_NUM_20:
-	        	costume = TreasureButton.COSTUME.COSTUME_NUM_20;break;
+	        	costume = TreasureButton.COSTUME.COSTUME_NUM_21;break;
 	        case TreasureButton.COSTUME.COSTUME_NUM_21:
-	         	costume = TreasureButton.COSTUME.COSTUME_NUM_21;break;
+	         	costume = TreasureButton.COSTUME.COSTUME_NUM_22;break;
 	        case TreasureButton.COSTUME.COSTUME_NUM_22:
-	        	costume = TreasureButton.COSTUME.COSTUME_NUM_22;break;
-	        case TreasureButton.COSTUME.COSTUME_NUM_23:
 	        	costume = TreasureButton.COSTUME.COSTUME_NUM_23;break;
+	        case TreasureButton.COSTUME.COSTUME_NUM_23:
+	        	costume = TreasureButton.COSTUME.COSTUME_NUM_24;break;
 	        case TreasureButton.COSTUME.COSTUME_NUM_24:
-	         	costume = TreasureButton.COSTUME.COSTUME_NUM_24;break;
+	         	costume = TreasureButton.COSTUME.COSTUME_NUM_25;break;
 	        case TreasureButton.COSTUME.COSTUME_NUM_25:
-	            costume = TreasureButton.COSTUME.COSTUME_NUM_25;break;
+	            costume = TreasureButton.COSTUME.COSTUME_NUM_01;break;
 	        default:break;
         }
         
@@ -114,9 +114,11 @@ public class StageSelect : MonoBehaviour {
 			yield return null;
 		}
 		
-		// When the download fails, the loading screen stays up and the scene does not change.
+		// A failed download hides the loading screen and reloads the room, as PullStages does.
 		if (!string.IsNullOrEmpty (www.error)) 
 		{
+			NowLoadingSimple.Hide();
+			Application.LoadLevel("SceneDebugRoom");
 			yield break;
 		}
 		
