@@ -16,8 +16,11 @@ public class Vungle
 {
 	public static event Action onAdStartedEvent;
 	public static event Action<AdFinishedEventArgs> onAdFinishedEvent;
+	// The stand-in never raises these two; the callers only subscribe.
+#pragma warning disable 0067
 	public static event Action<bool> adPlayableEvent;
 	public static event Action<string> onLogEvent;
+#pragma warning restore 0067
 
 	public static void init(string androidAppId, string iosAppId, string winAppId)
 	{

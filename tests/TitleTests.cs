@@ -1,0 +1,29 @@
+using UnityEngine;
+using UnityEngine.Audio;
+using Xunit;
+
+public class TitleTests : Host
+{
+    static NowLoadingSimple Loading()
+    {
+        return Make<NowLoadingSimple>("NowLoading", null, n => new GameObject("Base", typeof(RectTransform)).transform.SetParent(n.transform, false));
+    }
+
+    [Fact]
+    public void VoicesPlayInTurnAndStartLoadsTheWorld()
+    {
+        Loading();
+        var title = Make<SceneTitle>();
+        title.voice.AddComponent<AudioSource>();
+        EngineLoop.Frame();
+        var source = title.voice.GetComponent<AudioSource>();
+        Assert.Same(title.audioClipSe01, source.clip);
+        EngineLoop.Run(4.6f);
+        Assert.Same(title.audioClipSe02, source.clip);
+        title.OnClickStartButton();
+        EngineLoop.Run(1.5f);
+        Assert.Equal("", Application.loadedLevelName);
+        RunUntilLoaded("SceneWorld");
+        Assert.False(title);
+    }
+}
