@@ -171,6 +171,8 @@ namespace UnityEngine
             Input.ResetState();
             Analytics.Analytics.ResetState();
             Random.ResetState();
+            Screen.ResetState();
+            SystemInfo.ResetState();
         }
     }
 
@@ -278,7 +280,7 @@ namespace UnityEngine
         public byte[] bytes { get { return System.Text.Encoding.UTF8.GetBytes(text); } }
     }
 
-    // Data files (TextAsset) come from the Resources folder beside the program; art is a blank placeholder named after its path.
+    // Data files (TextAsset) come from the Resources folder beside the program; art is a blank placeholder named after its path (a model prefab: an object with an Animator).
     public static class Resources
     {
         internal static readonly Dictionary<(string, Type), Object> cache = new Dictionary<(string, Type), Object>();
@@ -295,7 +297,7 @@ namespace UnityEngine
             if (!cache.TryGetValue((path, type), out asset))
             {
                 asset = type == typeof(Object) || type == typeof(GameObject)
-                    ? new GameObject(path, new Type[0], false)
+                    ? new GameObject(path, new[] { typeof(Animator) }, false)
                     : (Object)Activator.CreateInstance(type, true);
                 asset.name = path;
                 cache[(path, type)] = asset;
