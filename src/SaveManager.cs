@@ -260,11 +260,8 @@ public static class SaveManager {
 		PlayerPrefs.Save();
 	}
 
-	/// <summary>
-	/// COSTUME_NUM_01 until one is saved; the debug room's switch starts its cycle there.
-	/// </summary>
 	public static TreasureButton.COSTUME loadCurrentCostume() {
-		return (TreasureButton.COSTUME)PlayerPrefs.GetInt("CurrentCostume", (int)TreasureButton.COSTUME.COSTUME_NUM_01);
+		return (TreasureButton.COSTUME)PlayerPrefs.GetInt("CurrentCostume");
 	}
 
 	public static void saveCurrentCostume(TreasureButton.COSTUME costume) {
