@@ -277,7 +277,10 @@ public class WorldItemSelect : MonoBehaviour {
         checkObj[2].SetActive(false);
         checkObj[3].SetActive(false);
 
+        itemKind = 0;
+
         itemInfoSize.sizeDelta = new Vector2(314, 32);
+        itemInfoImage.sprite = itemInfoSprite[itemKind];
 
         isItemCheck03 = false;
         isItemCheck00 = false;  
