@@ -182,14 +182,14 @@ public class DebugRoomTests : Host, IDisposable
     public void DefaultDeletesTheTuningAndShowsTheDefaults()
     {
         Application.LoadLevel("SceneDebugRoomGroomParameter");
-        EngineLoop.Frame();
+        RunUntilLoaded("SceneDebugRoomGroomParameter");
         SaveManager.saveDebugGroomParameterJumpPower(0, 1f);
         SaveManager.saveDebugGroomParameterNoDamage(5f);
         var tuning = Make<SceneDebugGroomParameter>();
         EngineLoop.Frame();
         Assert.Equal("1", tuning.jumpPowers[0].text);
         tuning.OnClickDefault();
-        EngineLoop.Frame();
+        EngineLoop.Run(0.05f);
         Assert.False(tuning);
         Assert.Equal("SceneDebugRoomGroomParameter", Application.loadedLevelName);
         tuning = Make<SceneDebugGroomParameter>();
@@ -208,7 +208,7 @@ public class DebugRoomTests : Host, IDisposable
         tuning.moveSpeedLimits[0].text = "fast";
         tuning.moveSpeedLimits[1].text = "7";
         Assert.Throws<FormatException>(() => tuning.OnClickEnter());
-        EngineLoop.Frame();
+        EngineLoop.Run(0.1f);
         Assert.Equal(9f, SaveManager.loadDebugGroomParameterJumpPower(0));
         Assert.Equal(5f, SaveManager.loadDebugGroomParameterMoveSpeedLimit(1));
         Assert.Equal("", Application.loadedLevelName);

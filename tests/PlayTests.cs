@@ -1,4 +1,3 @@
-using System;
 using System.IO;
 using System.Linq;
 using UnityEngine;
@@ -9,7 +8,7 @@ using Events = UnityEngine.Analytics.Analytics;
 public class PlayTests : Host
 {
     // The play scene of stage n as the stage dialog starts it (0: the debug room's "dl:mapData31").
-    static GameMain Play(int stage, Action<GameMain> setup = null)
+    static GameMain Play(int stage)
     {
         SaveManager.saveSelectedStage(stage > 0 ? "mapData" + stage : "dl:mapData31");
         SaveManager.saveSelectedStageNumber(stage);
@@ -31,7 +30,6 @@ public class PlayTests : Host
             g.Beam3 = Row(g.Beam3Obj, 7);
             g.Beam4 = Row(g.Beam4Obj, 68);
             g.Beam5 = Row(g.Beam5Obj, 60);
-            if (setup != null) setup(g);
             Digits(g);
         });
     }

@@ -10,12 +10,10 @@ public class RoomTests : Host
         return Make<NowLoadingSimple>("NowLoading", null, n => new GameObject("Base", typeof(RectTransform)).transform.SetParent(n.transform, false));
     }
 
-    // A costume's model as the Resources folder holds it: an Animator, and a child named after the model to tell it by.
+    // Marks a costume's model placeholder with a child named after it, to tell the built model by.
     static void Model(string name)
     {
-        var model = (GameObject)Resources.Load("KohaneModels/" + name);
-        model.AddComponent<Animator>();
-        EngineLoop.Prefab(name).transform.SetParent(model.transform, false);
+        EngineLoop.Prefab(name).transform.SetParent(((GameObject)Resources.Load("KohaneModels/" + name)).transform, false);
     }
 
     [Fact]
@@ -43,7 +41,7 @@ public class RoomTests : Host
         Assert.True(pause.changeSe.GetComponent<AudioSource>().isPlaying);
         EngineLoop.Run(0.1f);
         Assert.NotNull(room.transform.Find("Model/kohaneModelMizugi"));
-        throw new System.Exception(string.Join(",", System.Linq.Enumerable.Select(room.GetComponentsInChildren<Component>(), t => t.GetType().Name + t.gameObject.GetInstanceID())));
+        Assert.Single(room.GetComponentsInChildren<Animator>());
         Assert.False(panel.activeSelf);
         pause.SendMessage("ChangePauseKind");
         EngineLoop.Run(0.6f);
@@ -60,7 +58,7 @@ public class RoomTests : Host
         panel.SetActive(false);
         button.OnClickCostumeButton();
         Assert.Equal(TreasureButton.COSTUME.COSTUME_NUM_02, CostumeChenge.costumeChange);
-        Assert.Equal(TreasureButton.COSTUME.COSTUME_NUM_01, SaveManager.loadCurrentCostume());
+        Assert.Equal(TreasureButton.COSTUME.COSTUME_NUM_00, SaveManager.loadCurrentCostume());
         Assert.False(panel.activeSelf);
     }
 

@@ -84,8 +84,12 @@ public class TreasureTests : PartsHost
         var count = new int[6];
         var seen = new Dictionary<int, (int colour, int teaser)>();
         int wallet = 0;
-        for (int i = 0; i < 3000; i++)
+        for (int lot = 0; lot < 100; lot++)
         {
+            // Each of the hundred lots once: a seed whose first Range(0, 100) gives it.
+            int seed = 0;
+            do Random.InitState(++seed); while (Random.Range(0, 100) != lot);
+            Random.InitState(seed);
             lottery.LottlyManager();
             int kind = SaveManager.loadItemKind();
             var draw = (SaveManager.loadBoxColor(), SaveManager.loadYokokuKind());
