@@ -24,9 +24,15 @@ public class PanelFloorMove : MonoBehaviour
         startPosition = transform.localPosition;
     }
 
+    // PanelFloorMove2 answers with its own switch.
+    protected virtual bool IsMoving
+    {
+        get { return isMove; }
+    }
+
     void Update()
     {
-        if (!isMove)
+        if (!IsMoving)
         {
             return;
         }

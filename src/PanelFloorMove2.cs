@@ -1,47 +1,25 @@
 using UnityEngine;
 
 /// <summary>
-/// A moving floor of the second kind. While floors of this kind are switched on, each goes back
-/// and forth between where it was placed and that place plus moveRange.
+/// A moving floor of the second kind, switched on and off apart from the first kind.
 /// </summary>
-public class PanelFloorMove2 : MonoBehaviour
+public class PanelFloorMove2 : PanelFloorMove
 {
     // この種類の移動床が動いているかどうか
-    private static bool isMove;
+    private static bool isMove2;
 
-    // 往復する幅
-    [SerializeField]
-    private Vector3 moveRange = new Vector3(0, 0, 3.0f);
-    // 片道にかかる時間（秒）
-    [SerializeField]
-    private float moveTime = 2.0f;
-
-    private Vector3 startPosition;
-    private float elapsedTime;
-
-    void Start()
+    protected override bool IsMoving
     {
-        startPosition = transform.localPosition;
-    }
-
-    void Update()
-    {
-        if (!isMove)
-        {
-            return;
-        }
-        // Switching off holds the floor where it is, and switching on goes on from there.
-        elapsedTime += Time.deltaTime;
-        transform.localPosition = startPosition + moveRange * Mathf.PingPong(elapsedTime / moveTime, 1.0f);
+        get { return isMove2; }
     }
 
     public static void FloorMove2Start()
     {
-        isMove = true;
+        isMove2 = true;
     }
 
     public static void FloorMove2End()
     {
-        isMove = false;
+        isMove2 = false;
     }
 }
