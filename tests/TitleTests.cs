@@ -9,8 +9,10 @@ public class TitleTests : Host
         return Make<NowLoadingSimple>("NowLoading", null, n => new GameObject("Base", typeof(RectTransform)).transform.SetParent(n.transform, false));
     }
 
-    [Fact]
-    public void VoicesPlayInTurnAndStartLoadsTheWorld()
+    [Theory]
+    [InlineData("OnClickStartButton", "SceneWorld")]
+    [InlineData("OnClickOptionButton", "SceneOption")]
+    public void VoicesPlayInTurnAndEachButtonLoadsItsSceneAfterTheHold(string button, string scene)
     {
         Loading();
         var title = Make<SceneTitle>();
@@ -20,10 +22,11 @@ public class TitleTests : Host
         Assert.Same(title.audioClipSe01, source.clip);
         EngineLoop.Run(4.6f);
         Assert.Same(title.audioClipSe02, source.clip);
-        title.OnClickStartButton();
+        title.SendMessage(button);
+        Assert.False(source.isPlaying);
         EngineLoop.Run(1.5f);
         Assert.Equal("", Application.loadedLevelName);
-        RunUntilLoaded("SceneWorld");
+        RunUntilLoaded(scene);
         Assert.False(title);
     }
 }
