@@ -1,6 +1,6 @@
 // Stand-in of the Unity engine (not the engine itself): PlayerPrefs, own code written from the callers.
-// The values live in PlayerPrefs.json under Application.persistentDataPath, written on every change;
-// when that folder changes, the next access reads the file in the new one.
+// The values live in PlayerPrefs.json under Application.persistentDataPath, written by Save as in the
+// engine; when that folder changes, the next access reads the file in the new one.
 using System.Collections.Generic;
 using System.IO;
 using System.Text.Json;
@@ -35,12 +35,6 @@ namespace UnityEngine
             }
         }
 
-        static void Write()
-        {
-            Directory.CreateDirectory(Path.GetDirectoryName(loadedFrom));
-            File.WriteAllText(loadedFrom, JsonSerializer.Serialize(store));
-        }
-
         static Store Remove(string key)
         {
             Store s = Current;
@@ -50,9 +44,9 @@ namespace UnityEngine
             return s;
         }
 
-        public static void SetInt(string key, int value) { Remove(key).ints[key] = value; Write(); }
-        public static void SetFloat(string key, float value) { Remove(key).floats[key] = value; Write(); }
-        public static void SetString(string key, string value) { Remove(key).strings[key] = value; Write(); }
+        public static void SetInt(string key, int value) { Remove(key).ints[key] = value; }
+        public static void SetFloat(string key, float value) { Remove(key).floats[key] = value; }
+        public static void SetString(string key, string value) { Remove(key).strings[key] = value; }
 
         public static int GetInt(string key, int defaultValue = 0) { int v; return Current.ints.TryGetValue(key, out v) ? v : defaultValue; }
         public static float GetFloat(string key, float defaultValue = 0f) { float v; return Current.floats.TryGetValue(key, out v) ? v : defaultValue; }
@@ -64,17 +58,14 @@ namespace UnityEngine
             return s.ints.ContainsKey(key) || s.floats.ContainsKey(key) || s.strings.ContainsKey(key);
         }
 
-        public static void DeleteKey(string key) { Remove(key); Write(); }
+        public static void DeleteKey(string key) { Remove(key); }
 
-        public static void DeleteAll()
+        public static void Save()
         {
-            store = new Store();
-            loadedFrom = FilePath;
-            Write();
+            Store s = Current;
+            Directory.CreateDirectory(Path.GetDirectoryName(loadedFrom));
+            File.WriteAllText(loadedFrom, JsonSerializer.Serialize(s));
         }
-
-        // Every change is already on disk.
-        public static void Save() { }
 
         internal static void ResetState()
         {
