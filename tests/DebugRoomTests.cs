@@ -49,7 +49,7 @@ public class DebugRoomTests : Host, IDisposable
     // The debug room as its scene file makes it.
     static StageSelect Room()
     {
-        Make<NowLoadingSimple>("NowLoading", null, n => new GameObject("Base", typeof(RectTransform)).transform.SetParent(n.transform, false));
+        Loading();
         Make<Text>("Text", new GameObject("CostumeSwitch").transform);
         new GameObject("Contens", typeof(RectTransform));
         Make<Text>("SelectedStageName");
@@ -236,7 +236,7 @@ public class DebugRoomTests : Host, IDisposable
     [InlineData("OnClickTobioShopVolcanoButton", 2)]
     public void ShopButtonsSetTheContinentAndLoadTheShop(string button, int continent)
     {
-        Make<NowLoadingSimple>("NowLoading", null, n => new GameObject("Base", typeof(RectTransform)).transform.SetParent(n.transform, false));
+        Loading();
         SceneWorld.StageKind = -1;
         Make<SceneDebugGroomParameter>().SendMessage(button);
         Assert.Equal(continent, SceneWorld.StageKind);

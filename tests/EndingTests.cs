@@ -8,7 +8,7 @@ public class EndingTests : Host
     [Fact]
     public void TheMusicFadesInAndOutAndTheStaffRollLeadsBackToTheOpening()
     {
-        var loading = RoomTests.Loading();
+        var loading = Loading();
         var end = Make<EndScript>(null, null, e => e.gameObject.AddComponent<AudioSource>().clip = new AudioClip());
         var bgm = end.GetComponent<AudioSource>();
         bgm.loop = true;

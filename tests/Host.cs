@@ -3,6 +3,7 @@ using System.IO;
 using System.Linq;
 using System.Reflection;
 using UnityEngine;
+using UnityEngine.UI;
 using Xunit;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
@@ -69,6 +70,32 @@ public abstract class Host : IDisposable
         var c = go.GetComponent(type) ?? go.AddComponent(type);
         if (depth > 0) Fill(c, depth - 1);
         return c;
+    }
+
+    // The loading overlay every scene holds, with its "Base".
+    public static NowLoadingSimple Loading()
+    {
+        return Make<NowLoadingSimple>("NowLoading", null, n => new GameObject("Base", typeof(RectTransform)).transform.SetParent(n.transform, false));
+    }
+
+    // Every number display under root, as laid out in a scene: ten digit sprites named "0" to "9", a digit
+    // prefab and its "Number" holder, or Images on its own digits.
+    public static void Digits(Component root)
+    {
+        foreach (var n in root.GetComponentsInChildren<MonoBehaviour>(true))
+        {
+            var fields = n.GetType();
+            if (fields.GetField("numberImages", BindingFlags.Instance | BindingFlags.NonPublic) == null) continue;
+            Set(n, "numberImages", Enumerable.Range(0, 10).Select(i => new Sprite { name = i.ToString() }).ToArray());
+            if (fields.GetField("prefabDigit", BindingFlags.Instance | BindingFlags.NonPublic) != null)
+            {
+                Set(n, "prefabDigit", EngineLoop.Prefab("Digit", typeof(RectTransform), typeof(Image)));
+                new GameObject("Number", typeof(RectTransform)).transform.SetParent(n.transform, false);
+            }
+            Fill(n, 0);
+            if (n is PictureNumberMaxCombo)
+                foreach (var d in Get<GameObject[]>(n, "ComboDigits")) if (d.GetComponent<Image>() == null) d.AddComponent<Image>();
+        }
     }
 
     public static void Set(object target, string field, object value) { Field(target, field).SetValue(target, value); }

@@ -3,11 +3,6 @@ using Xunit;
 
 public class LoadingTests : Host
 {
-    static NowLoadingSimple Loading()
-    {
-        return Make<NowLoadingSimple>("NowLoading", null, n => new GameObject("Base", typeof(RectTransform)).transform.SetParent(n.transform, false));
-    }
-
     [Fact]
     public void OneOverlayOutlivesSceneLoadsAndANewCopyIsRemovedAndHidesIt()
     {

@@ -7,21 +7,14 @@ using Xunit;
 // The scene file's parts for the shop, treasure box and number displays.
 public abstract class PartsHost : Host
 {
-    // Every object under root gets an Animator, Image, AudioSource and MeshRenderer; every digit display
-    // its ten digit sprites named "0" to "9", a digit prefab with an Image and a "Number" case.
+    // Every object under root gets an Animator, Image, AudioSource and MeshRenderer, and every number
+    // display its digits.
     protected static void Equip(Component root)
     {
         foreach (var t in root.GetComponentsInChildren<Transform>(true))
             foreach (var type in new[] { typeof(Animator), typeof(Image), typeof(AudioSource), typeof(MeshRenderer) })
                 if (t.gameObject.GetComponent(type) == null) t.gameObject.AddComponent(type);
-        foreach (var c in root.GetComponentsInChildren<MonoBehaviour>(true))
-        {
-            if (c.GetType().GetField("numberImages", BindingFlags.Instance | BindingFlags.NonPublic) == null) continue;
-            Set(c, "numberImages", Enumerable.Range(0, 10).Select(i => new Sprite { name = i.ToString() }).ToArray());
-            if (c.GetType().GetField("prefabDigit", BindingFlags.Instance | BindingFlags.NonPublic) != null)
-                Set(c, "prefabDigit", EngineLoop.Prefab("Digit", typeof(RectTransform), typeof(Image)));
-            new GameObject("Number", typeof(RectTransform)).transform.SetParent(c.transform, false);
-        }
+        Digits(root);
     }
 
     // The digits a display shows, highest first, hidden ones left out.

@@ -45,23 +45,6 @@ public class PlayTests : Host
         }).ToArray();
     }
 
-    // Number displays as laid out in a scene: ten digit sprites, a digit prefab and its "Number" holder.
-    static void Digits(Component root)
-    {
-        foreach (var p in root.GetComponentsInChildren<MonoBehaviour>(true).Where(m => m.GetType().Name.Contains("PictureNumber")))
-        {
-            Fill(p, 0);
-            Set(p, "numberImages", Enumerable.Range(0, 10).Select(i => new Sprite()).ToArray());
-            if (p is PictureNumberMaxCombo)
-                foreach (var d in Get<GameObject[]>(p, "ComboDigits")) d.AddComponent<Image>();
-            else
-            {
-                Set(p, "prefabDigit", EngineLoop.Prefab("Digit", typeof(RectTransform), typeof(Image)));
-                new GameObject("Number", typeof(RectTransform)).transform.SetParent(p.transform, false);
-            }
-        }
-    }
-
     static int Shown(object display, string field) { return Get<int>(Get<object>(display, field), "currentValue"); }
 
     static void Start(GameMain main)
@@ -86,7 +69,7 @@ public class PlayTests : Host
     [Fact]
     public void StageIsPlayedToTheGoalSavedAndReadBackByTheStageDialog()
     {
-        Make<NowLoadingSimple>("NowLoading", null, n => new GameObject("Base", typeof(RectTransform)).transform.SetParent(n.transform, false));
+        Loading();
         var main = Play(7);
         EngineLoop.Frame();
         main.OnTriggerEnterStartLine();

@@ -5,11 +5,6 @@ using Xunit;
 // The dressing room, the profile and the credits.
 public class RoomTests : Host
 {
-    internal static NowLoadingSimple Loading()
-    {
-        return Make<NowLoadingSimple>("NowLoading", null, n => new GameObject("Base", typeof(RectTransform)).transform.SetParent(n.transform, false));
-    }
-
     // Marks a costume's model placeholder with a child named after it, to tell the built model by.
     static void Model(string name)
     {

@@ -5,11 +5,6 @@ using Xunit;
 
 public class ShopTests : PartsHost
 {
-    static void Loading()
-    {
-        Make<NowLoadingSimple>("NowLoading", null, n => new GameObject("Base", typeof(RectTransform)).transform.SetParent(n.transform, false));
-    }
-
     // The shop scene on the continent the world map set, its speech bubble's animation events on SerifImage.
     static SceneShop Shop(int kind, int coins)
     {

@@ -4,11 +4,6 @@ using Xunit;
 
 public class TitleTests : Host
 {
-    static NowLoadingSimple Loading()
-    {
-        return Make<NowLoadingSimple>("NowLoading", null, n => new GameObject("Base", typeof(RectTransform)).transform.SetParent(n.transform, false));
-    }
-
     [Theory]
     [InlineData("OnClickStartButton", "SceneWorld")]
     [InlineData("OnClickOptionButton", "SceneOption")]

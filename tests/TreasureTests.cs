@@ -27,7 +27,7 @@ public class TreasureTests : PartsHost
     [Fact]
     public void DrawnCoinsAreShownAndAddedOnceThenSkipOkAndReturn()
     {
-        Make<NowLoadingSimple>("NowLoading", null, n => new GameObject("Base", typeof(RectTransform)).transform.SetParent(n.transform, false));
+        Loading();
         var box = Box(12, 7);
         Assert.Equal(2000, SaveManager.loadCoinCount());
         Assert.Same(box.boxTexture[0], Texture(box.box01));

@@ -12,7 +12,7 @@ public class WarmUpTests : Host
         PlayerPrefs.SetFloat("SoundVolumeBgm", 0.5f);
         PlayerPrefs.SetFloat("SoundVolumeSe", 0f);
         Array.Clear(SceneWarmUp.info);
-        Make<NowLoadingSimple>("NowLoading", null, n => new GameObject("Base", typeof(RectTransform)).transform.SetParent(n.transform, false));
+        Loading();
         var warmUp = Make<SceneWarmUp>(null, null, w =>
         {
             w.gameObject.AddComponent<AudioSource>();

@@ -31,7 +31,7 @@ public class WorldTests : Host
     // The world map scene: the ad helper, the loading overlay and SceneWorld with its lottery.
     static SceneWorld World()
     {
-        Make<NowLoadingSimple>("NowLoading", null, n => Child(n, "Base", typeof(RectTransform)));
+        Loading();
         Make<VungleCommon>();
         return Make<SceneWorld>(null, null, w =>
         {
@@ -41,7 +41,7 @@ public class WorldTests : Host
         });
     }
 
-    // The stage dialog on the world map, its number displays given digits and a "Number" case.
+    // The stage dialog on the world map, its number displays given their digits.
     static StageSelectDialog Dialog()
     {
         var world = World();
@@ -51,12 +51,7 @@ public class WorldTests : Host
             d.gameObject.AddComponent<AudioSource>();
             Add<Image>(d.costumeKind, d.costumeName, d.worldName);
             d.sceneWorldObject = world.gameObject;
-            foreach (var n in d.GetComponentsInChildren<MonoBehaviour>(true).Where(m => m is PictureNumber || m is ItemPictureNumber))
-            {
-                Set(n, "prefabDigit", EngineLoop.Prefab("Digit", typeof(RectTransform), typeof(Image)));
-                Set(n, "numberImages", new Sprite[10]);
-                Child(n, "Number", typeof(RectTransform));
-            }
+            Digits(d);
         });
     }
 
