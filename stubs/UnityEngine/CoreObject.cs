@@ -169,12 +169,12 @@ namespace UnityEngine
         public void StopCoroutine(string methodName) { Stop(c => c.methodName == methodName); }
         public void StopCoroutine(IEnumerator routine) { Stop(c => c.routine == routine); }
         public void StopCoroutine(Coroutine routine) { Stop(c => c == routine); }
-        public void StopAllCoroutines() { Stop(c => true); }
+        public void StopAllCoroutines() { EngineLoop.StopCoroutines(this); }
 
         void Stop(Func<Coroutine, bool> which)
         {
             foreach (var c in EngineLoop.coroutines.ToArray())
-                if (c.owner == (object)this && which(c)) c.Stop();
+                if (ReferenceEquals(c.owner, this) && which(c)) c.Stop();
         }
     }
 }
