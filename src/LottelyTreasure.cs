@@ -25,7 +25,9 @@ public class LottelyTreasure : MonoBehaviour {
 
 	/// <summary>
 	/// Saves item kind, box colour and teaser kind; for coins (kind 3) also the amount, which is
-	/// added to the wallet here; for a play item (kind 4) which one, 0 to 3.
+	/// added to the wallet here; for a play item (kind 4) which one, 0 to 3 in the order of
+	/// WorldItemSelect.SELECT_ITEM_KIND (T-drink, hop-up timer, stand, coin item), of which one is
+	/// added to its stock here.
 	/// </summary>
 	public void LottlyManager() {
 		int lot = Random.Range (0, 100);
@@ -45,7 +47,22 @@ public class LottelyTreasure : MonoBehaviour {
 			SaveManager.saveGetCoinNum (coin);
 			SaveManager.addCoinCount (coin);
 		} else if (itemkind == 4) {
-			SaveManager.saveLotExpendItem (Random.Range (0, 4));
+			int playItem = Random.Range (0, 4);
+			SaveManager.saveLotExpendItem (playItem);
+			switch (playItem) {
+			case 0:
+				SaveManager.saveGetUpTDrink ();
+				break;
+			case 1:
+				SaveManager.saveGetHopupTimer ();
+				break;
+			case 2:
+				SaveManager.saveGetStand ();
+				break;
+			case 3:
+				SaveManager.saveGetCoinWorld ();
+				break;
+			}
 		}
 	}
 }

@@ -227,6 +227,10 @@ public static class SaveManager {
 		return PlayerPrefs.GetInt("CoinWorld");
 	}
 
+	public static void saveGetCoinWorld() {
+		AddItem("CoinWorld");
+	}
+
 	public static void saveGetCoinWorld02() {
 		SetInt("CoinWorld", 90);
 	}

@@ -22,6 +22,9 @@ public class TreasureTests : PartsHost
         return box;
     }
 
+    // The play items' stocks, in the order of the drawn play item 0 to 3.
+    static int[] Stock() { return new[] { SaveManager.loadUpTDrink(), SaveManager.loadHopupTimer(), SaveManager.loadStand(), SaveManager.loadCoinWorld() }; }
+
     static Texture Texture(GameObject go) { return go.GetComponent<MeshRenderer>().material.mainTexture; }
 
     [Fact]
@@ -84,12 +87,14 @@ public class TreasureTests : PartsHost
         var count = new int[6];
         var seen = new Dictionary<int, (int colour, int teaser)>();
         int wallet = 0;
+        var playItems = new HashSet<int>();
         for (int lot = 0; lot < 100; lot++)
         {
             // Each of the hundred lots once: a seed whose first Range(0, 100) gives it.
             int seed = 0;
             do Random.InitState(++seed); while (Random.Range(0, 100) != lot);
             Random.InitState(seed);
+            var stock = Stock();
             lottery.LottlyManager();
             int kind = SaveManager.loadItemKind();
             var draw = (SaveManager.loadBoxColor(), SaveManager.loadYokokuKind());
@@ -100,10 +105,16 @@ public class TreasureTests : PartsHost
                 Assert.InRange(SaveManager.loadGetCoinNum(), 100, 9999);
                 wallet += SaveManager.loadGetCoinNum();
             }
-            if (kind == 4) Assert.InRange(SaveManager.loadLotExpendItem(), 0, 3);
+            if (kind == 4)
+            {
+                playItems.Add(SaveManager.loadLotExpendItem());
+                stock[SaveManager.loadLotExpendItem()]++;
+            }
+            Assert.Equal(stock, Stock());
             Assert.Equal(wallet, SaveManager.loadCoinCount());
         }
         Assert.Equal(6, seen.Count);
+        Assert.Equal(4, playItems.Count);
         foreach (var a in seen)
             foreach (var b in seen)
                 if (a.Value.teaser > b.Value.teaser)
