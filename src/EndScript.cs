@@ -41,6 +41,7 @@ public class EndScript : MonoBehaviour {
 				break;
 			case SOUND_STATE.END_BGM_START:
 				soundState = (int)SOUND_STATE.FADEIN;
+				soundTime = 0.0f;
 				audioSource.volume = 0.0f;
 				break;
 			case SOUND_STATE.FADEIN:
@@ -56,9 +57,8 @@ public class EndScript : MonoBehaviour {
 				// The fade-out lowers volume by 1.0 per second from wherever soundTime is.
 				soundTime -= (1.0f * Time.deltaTime);
 				audioSource.volume = soundTime;
-				// AudioSource volume is clamped to 0 or more, so this check may never pass and the
-				// state can stay in FADEOUT.
-				if(audioSource.volume < 0.0f){
+				// AudioSource volume is clamped to 0 or more, so the fade ends when it reaches 0.
+				if(audioSource.volume <= 0.0f){
 					soundState = (int)SOUND_STATE.STAY;
 				}
 				break;

@@ -377,7 +377,7 @@ private int countOfContinue;
         // The second half of the rows starts only after Beam2[0] has passed -241.5.
         if (isBeam2Start == true)
         {
-            for (int i = 9; i < 20; i += 2)
+            for (int i = 11; i < 20; i += 2)
             {
                 Beam2[i].transform.localPosition += beam2_1Speed;
                 if (Beam2[i].transform.localPosition.z > -232.5f)
@@ -922,7 +922,7 @@ private int countOfContinue;
         GameMain.currentRank = currentRank;
 
         var record = new StagePlayRecord();
-        record.combo = this.playerControl.currentCombo;
+        record.combo = this.playerControl.longestCombo;
         record.life = life;
         record.rank = currentRank;
         record.time = this.timeValue.march_time;

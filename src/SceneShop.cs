@@ -407,10 +407,11 @@ public class SceneShop : MonoBehaviour {
 			this.tobioAnimator.SetTrigger ("Sell");
 			isSelectItem01 = false;
 			this.voiceShopAudioSource.clip = voiceShopAudioClipBgm [2];
-			// The item is granted before the coins are deducted. The grant step also chooses the
-			// sold-out or return animation.
-			ShopStageKindItem1 ();
-			SaveManager.subCoinCount(ITEM_PRICE[SceneWorld.StageKind,0]);
+			// The item is granted before the coins are deducted, and the coins only when it was. The
+			// grant step also chooses the sold-out or return animation.
+			if (ShopStageKindItem1 ()) {
+				SaveManager.subCoinCount(ITEM_PRICE[SceneWorld.StageKind,0]);
+			}
 		} else {
 			buyAudioSource.clip = canselAudioClipBgm;
 			serif01Image.sprite = serifSprite[15];
@@ -443,8 +444,9 @@ public class SceneShop : MonoBehaviour {
 			this.tobioAnimator.SetTrigger ("Sell");
 			isSelectItem02 = false;
 			this.voiceShopAudioSource.clip = voiceShopAudioClipBgm [2];
-			ShopStageKindItem2 ();
-			SaveManager.subCoinCount(ITEM_PRICE[SceneWorld.StageKind,1]);
+			if (ShopStageKindItem2 ()) {
+				SaveManager.subCoinCount(ITEM_PRICE[SceneWorld.StageKind,1]);
+			}
 		} else {
 			buyAudioSource.clip = canselAudioClipBgm;
 			serif01Image.sprite = serifSprite[15];
@@ -477,8 +479,9 @@ public class SceneShop : MonoBehaviour {
 			this.tobioAnimator.SetTrigger ("Sell");
 			isSelectItem03 = false;
 			this.voiceShopAudioSource.clip = voiceShopAudioClipBgm [2];
-			ShopStageKindItem3 ();
-			SaveManager.subCoinCount(ITEM_PRICE[SceneWorld.StageKind,2]);
+			if (ShopStageKindItem3 ()) {
+				SaveManager.subCoinCount(ITEM_PRICE[SceneWorld.StageKind,2]);
+			}
 		} else {
 			buyAudioSource.clip = canselAudioClipBgm;
 			serif01Image.sprite = serifSprite[15];
@@ -502,7 +505,7 @@ public class SceneShop : MonoBehaviour {
 	}
 
 	//アイテム01を手に入れる
-	private void ShopStageKindItem1 () {
+	private bool ShopStageKindItem1 () {
 
 		switch (SceneWorld.StageKind) {
 		case 0:
@@ -511,6 +514,10 @@ public class SceneShop : MonoBehaviour {
 				this.item01Animator.SetTrigger("sold_out_trigger");
 			}else{
 				this.item01Animator.SetTrigger("no_select_item_trigger");
+			}
+			// A full stock takes no more, so nothing is sold.
+			if(SaveManager.loadUpTDrink() >= MaxNumber) {
+				return false;
 			}
 			SaveManager.saveGetUpTDrink();
 			break;
@@ -521,6 +528,7 @@ public class SceneShop : MonoBehaviour {
 				this.item01Animator.SetTrigger("sold_out_trigger");
 			}else{
 				this.item01Animator.SetTrigger("no_select_item_trigger");
+				return false;
 			}
 			break;
 		case 2:
@@ -530,15 +538,20 @@ public class SceneShop : MonoBehaviour {
 			}else{
 				this.item01Animator.SetTrigger("no_select_item_trigger");
 			}
+			// A full stock takes no more, so nothing is sold.
+			if(SaveManager.loadStand() >= MaxNumber) {
+				return false;
+			}
 			SaveManager.saveGetStand();
 			break;
 		default:
 			break;
 		}
+		return true;
 	}
 
 	//アイテム02を手に入れる
-	private void ShopStageKindItem2 () {
+	private bool ShopStageKindItem2 () {
 
 		switch (SceneWorld.StageKind) {
 		case 0:
@@ -548,6 +561,10 @@ public class SceneShop : MonoBehaviour {
 			}else{
 				this.item02Animator.SetTrigger("no_select_item_trigger");
 			}
+			// A full stock takes no more, so nothing is sold.
+			if(SaveManager.loadHopupTimer() >= MaxNumber) {
+				return false;
+			}
 			SaveManager.saveGetHopupTimer ();
 			break;
 		case 1:
@@ -556,6 +573,7 @@ public class SceneShop : MonoBehaviour {
 				this.item02Animator.SetTrigger("sold_out_trigger");
 			}else{
 				this.item02Animator.SetTrigger("no_select_item_trigger");
+				return false;
 			}	
 			break;
 		case 2:
@@ -564,15 +582,17 @@ public class SceneShop : MonoBehaviour {
 				this.item02Animator.SetTrigger("sold_out_trigger");
 			}else{
 				this.item02Animator.SetTrigger("no_select_item_trigger");
+				return false;
 			}		
 			break;
 		default:
 			break;
 		}
+		return true;
 	}
 
 	//アイテム03を手に入れる
-	private void ShopStageKindItem3 () {
+	private bool ShopStageKindItem3 () {
 
 		switch (SceneWorld.StageKind) {
 		case 0:
@@ -581,6 +601,7 @@ public class SceneShop : MonoBehaviour {
 				this.item03Animator.SetTrigger("sold_out_trigger");
 			}else{
 				this.item03Animator.SetTrigger("no_select_item_trigger");
+				return false;
 			}
 			break;
 		case 1:
@@ -589,6 +610,7 @@ public class SceneShop : MonoBehaviour {
 				this.item03Animator.SetTrigger("sold_out_trigger");
 			}else{
 				this.item03Animator.SetTrigger("no_select_item_trigger");
+				return false;
 			}	
 			break;
 		case 2:
@@ -597,11 +619,13 @@ public class SceneShop : MonoBehaviour {
 				this.item03Animator.SetTrigger("sold_out_trigger");
 			}else{
 				this.item03Animator.SetTrigger("no_select_item_trigger");
+				return false;
 			}	
 			break;
 		default:
 			break;
 		}
+		return true;
 	}
 
 	//もうアイテム手に入れてフルコンプ後、アイテムをSold Outしたら触ったときのアクション

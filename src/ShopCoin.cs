@@ -86,8 +86,8 @@ public class ShopCoin : MonoBehaviour
             coinIcon.transform.localPosition = new Vector3(-232, coinIcon.transform.localPosition.y, 0);
         }
 
-        // Initailize repeats the digit count with a threshold of five and its own icon positions,
-        // and then creates one Image per digit.
+        // Initailize repeats the digit count and icon positions, and then creates one Image per
+        // digit.
         Initailize();
 
         // SetValue(0) comes first so that every digit gets a sprite before the real total is
@@ -121,26 +121,26 @@ public class ShopCoin : MonoBehaviour
             coinNumdigit += 1;
         }
 
-        if (coinNumdigit > 5)
+        if (coinNumdigit > 4)
         {
             digit = coinNumdigit; 
-            if (coinNumdigit == 6)
+            if (coinNumdigit == 5)
             {
                 coinIcon.transform.localPosition = new Vector3(-272,coinIcon.transform.localPosition.y,0);
             }
-            if (coinNumdigit == 7)
+            if (coinNumdigit == 6)
             {
                 coinIcon.transform.localPosition = new Vector3(-312, coinIcon.transform.localPosition.y, 0);
             }
-            if (coinNumdigit == 8)
+            if (coinNumdigit == 7)
             {
                 coinIcon.transform.localPosition = new Vector3(-352, coinIcon.transform.localPosition.y, 0);
             }
-            if (coinNumdigit == 9)
+            if (coinNumdigit == 8)
             {
                 coinIcon.transform.localPosition = new Vector3(-392, coinIcon.transform.localPosition.y, 0);
             }
-            if (coinNumdigit == 10)
+            if (coinNumdigit == 9)
             {
                 coinIcon.transform.localPosition = new Vector3(-432, coinIcon.transform.localPosition.y, 0);
             }

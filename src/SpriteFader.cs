@@ -8,8 +8,8 @@ public class SpriteFader : MonoBehaviour
 
 	public void FadeIn ( float startAlpha , float endAlpha , float time , bool recursive )
 	{
-		// Each call rebuilds the list. A tween still running from an earlier call then drives the
-		// new set too.
+		// Each call rebuilds the list, and a tween still running from an earlier call is stopped
+		// below so that only the new one drives it.
 		sprites = new List<Image> ();
 		if ( recursive ) {
 			// Passing true includes inactive children, so they are faded as well.
@@ -36,6 +36,7 @@ public class SpriteFader : MonoBehaviour
 		
 			// iTween calls FadeValueChange by name each update, so renaming the method breaks the
 			// fade.
+			iTween.Stop ( gameObject );
 			iTween.ValueTo ( gameObject , iTween.Hash ( "from" , startAlpha , "to" , endAlpha , "time" , time , "onupdate" , "FadeValueChange" ) );
 		}
 	}

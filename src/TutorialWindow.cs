@@ -104,9 +104,9 @@ public class TutorialWindow : MonoBehaviour {
     {
         ScenarioWindowObj.SetActive(false);
         ScenarioObj.SetActive(false);
-		// Stopping by name only affects coroutines that were started by that same name on this
-		// behaviour.
-		StopCoroutine ("PlayVoiceScenario01");
+		// Stops the open chapter's narration. Stopping by name only affects coroutines that were
+		// started by that same name on this behaviour.
+		StopCoroutine ("PlayVoiceScenario0" + scenarioNum);
 
 		// Only chapter 1 leads into the tutorial. Chapter 0 returns at once, and the other
 		// chapters just close.

@@ -72,9 +72,10 @@ public class TutorialWindowNextStage : MonoBehaviour {
     {
         ScenarioWindowObj.SetActive(false);
         ScenarioObj.SetActive(false);
-        // The source is muted instead of stopped. PlayVoice and VoiceScenario set the volume back
-        // to 1, so any running sequence keeps advancing silently until then.
+        // The source is muted instead of stopped, and PlayVoice and VoiceScenario set the volume
+        // back to 1. The chapter's narration is stopped so its later lines cannot follow.
         audioSouce.volume = 0;
+        StopCoroutine ("PlayVoiceScenario0" + scenarioNum);
 
 		// Only chapter 1 continues into the tutorial.
 		if (scenarioNum == 1) {

@@ -24,6 +24,9 @@ public class EndingTests : Host
         Assert.InRange(bgm.volume, 0.15f, 0.25f);
         EngineLoop.Run(0.3f);
         Assert.Equal(0f, bgm.volume);
+        end.SendMessage("SoundEndBgm");
+        EngineLoop.Run(0.5f);
+        Assert.InRange(bgm.volume, 0.1f, 0.2f);
 
         end.SendMessage("StaffRoll");
         RunUntilLoaded("SceneStaffRoll");

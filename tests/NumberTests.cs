@@ -104,7 +104,7 @@ public class NumberTests : PartsHost
 
     [Theory]
     [InlineData(1234, "1234", -232)]
-    [InlineData(1234567, "1234567", -312)]
+    [InlineData(1234567, "1234567", -352)]
     public void ShopCoinWidensToTheSavedTotal(int coins, string shown, float x)
     {
         SaveManager.addCoinCount(coins);

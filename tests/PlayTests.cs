@@ -99,7 +99,7 @@ public class PlayTests : Host
         Assert.Same(Rank(main, 0), RankShown(main));
         Assert.True(Get<GameObject>(dialog, "newRecordMark").activeSelf);
         var record = SaveManager.loadStageRecord(7);
-        Assert.Equal((StagePlayRecord.Rank.S, 127700, 5, 3), (record.rank, record.totalScore, record.combo, record.life));
+        Assert.Equal((StagePlayRecord.Rank.S, 127700, 12, 3), (record.rank, record.totalScore, record.combo, record.life));
         Assert.Equal(2f, record.time, 2);
         Assert.Equal(50 + SaveManager.loadGetCoinNum(), SaveManager.loadCoinCount());
         var sent = Events.events.Single();
@@ -216,6 +216,8 @@ public class PlayTests : Host
         var main = Play(30);
         Start(main);
         var player = Get<PlayerControl>(main, "playerControl").transform;
+        main.Beam2[0].transform.localPosition = new Vector3(0, 0, -245f);
+        main.Beam2[7].transform.localPosition = main.Beam2[9].transform.localPosition = new Vector3(0, 0, -240f);
         foreach (var (z, phase) in new[] { (-400f, 0), (-280f, 1), (-260f, 5), (-230f, 2), (-150f, 3) })
         {
             player.localPosition = new Vector3(0, 0, z);
@@ -224,6 +226,9 @@ public class PlayTests : Host
         }
         Assert.True(main.Beam1[0].transform.localPosition.z < 0);
         Assert.True(main.Beam1Obj);
+        // The second half's rows start once Beam2[0] passes, and row 9 keeps its first-half speed.
+        Assert.True(main.Beam2[9].transform.localPosition.z > -240f);
+        Assert.Equal(main.Beam2[7].transform.localPosition.z, main.Beam2[9].transform.localPosition.z);
 
         player.localPosition = new Vector3(0, 0, -50f);
         EngineLoop.Run(0.05f);

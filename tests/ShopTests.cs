@@ -90,6 +90,10 @@ public class ShopTests : PartsHost
         Assert.True(SaveManager.loadGetCostume(costume));
         Assert.Equal(0, SaveManager.loadCoinCount());
         Assert.True(Anim(shop.shopItemObject[slot - 1]).GetBool("sold_out_trigger"));
+
+        SaveManager.addCoinCount(price);
+        shop.SendMessage("OnClickShopBuyButton0" + slot);
+        Assert.Equal(price, SaveManager.loadCoinCount());
     }
 
     [Fact]
@@ -102,6 +106,7 @@ public class ShopTests : PartsHost
         Assert.True(Anim(shop.shopItemObject[0]).GetBool("sold_out_trigger"));
         Buy(shop, 1);
         Assert.Equal(SceneShop.MaxNumber, SaveManager.loadUpTDrink());
+        Assert.Equal(5000, SaveManager.loadCoinCount());
 
         // The next visit's item panels (their animation events call the Init).
         var drink = Make<ItemList>(null, null, Equip);

@@ -115,6 +115,9 @@ public class StoryTests : Host
         world.Stage1ScenarioOpen(chapter);
         world.VoiceScenario();
         Assert.Equal(clips, Heard(world.mapScenarioObj.GetComponent<AudioSource>(), 13));
+        world.VoiceScenario();
+        world.Stage1ScenarioClose();
+        Assert.Equal(clips.Split(',')[0], Heard(world.mapScenarioObj.GetComponent<AudioSource>(), 13));
         next.VoiceScenario();
         Assert.Equal(clips, Heard(next.GetComponent<AudioSource>(), 13));
     }

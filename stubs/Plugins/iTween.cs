@@ -1,4 +1,4 @@
-// Stand-in of the tweening plug-in: ValueTo, Hash and EaseType as the game calls them.
+// Stand-in of the tweening plug-in: ValueTo, Stop, Hash and EaseType as the game calls them.
 // ValueTo adds an iTween component to the target that runs the tween over game time.
 using System.Collections;
 using UnityEngine;
@@ -45,6 +45,14 @@ public class iTween : MonoBehaviour
 		}
 		tween.onupdate = args["onupdate"] as string;
 		tween.onupdatetarget = args.ContainsKey("onupdatetarget") ? (GameObject)args["onupdatetarget"] : target;
+	}
+
+	/// <summary>Ends every tween running on the target.</summary>
+	public static void Stop(GameObject target)
+	{
+		foreach (iTween tween in target.GetComponents<iTween>()) {
+			Destroy(tween);
+		}
 	}
 
 	void Update()
