@@ -957,7 +957,7 @@ private int countOfContinue;
             maxCombo,
             sumScore,
             this.coinDisplay.coin,
-            (int)this.playerControl.CountOfDead(),
+            this.playerControl.CountOfDead(),
             this.countOfContinue,
             record.totalScore
             );

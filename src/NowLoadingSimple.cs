@@ -35,7 +35,7 @@ public class NowLoadingSimple : MonoBehaviour
 	void CheckInstance()
 	{
 		if (instance == null ) {
-			instance = this as NowLoadingSimple;
+			instance = this;
 			// The first instance survives scene loads.
 			DontDestroyOnLoad ( instance );
 		} else {

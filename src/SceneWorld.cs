@@ -81,7 +81,6 @@ public class SceneWorld : MonoBehaviour {
 
 		ShowButtonsByNetworkState();
 	
-		int currentStageNumber = SaveManager.loadSelectedStageNumber();
 
 		//草原の次のステージへ進める雲の表示切替
 		NextStageCloudGrass ();
@@ -240,8 +239,7 @@ public class SceneWorld : MonoBehaviour {
     //ルーム画面に戻る(ガチャ部屋)
 	public void OnClickTreasure()
 	{
-		LottelyTreasure lottelyTreasure = null;
-		lottelyTreasure = GetComponent<LottelyTreasure>();
+		LottelyTreasure lottelyTreasure = GetComponent<LottelyTreasure>();
 		// Needs a LottelyTreasure on this object; it runs before the scene change starts.
 		lottelyTreasure.LottlyManager();
 

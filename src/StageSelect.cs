@@ -48,9 +48,7 @@ public class StageSelect : MonoBehaviour {
 	         	costume = TreasureButton.COSTUME.COSTUME_NUM_07;break;
 	        case TreasureButton.COSTUME.COSTUME_NUM_07:
 	        	costume = TreasureButton.COSTUME.COSTUME_NUM_08;break;
-	        case
-	
-	TreasureButton.COSTUME.COSTUME_NUM_08:
+	        case TreasureButton.COSTUME.COSTUME_NUM_08:
 	         	costume = TreasureButton.COSTUME.COSTUME_NUM_09;break;
 	        case TreasureButton.COSTUME.COSTUME_NUM_09:
 	        	costume = TreasureButton.COSTUME.COSTUME_NUM_10;break;

@@ -200,11 +200,9 @@ public class StageSelectDialog : MonoBehaviour
             stage30Thumnail.SetActive(false);
         }
 
-        int stage = stageNumber;
-
         // For example, stage 7 loads "StageThumbnail/thumbnail_stage_7_0" into the first
         // thumbnail.
-        Sprite[] spt = Resources.LoadAll<Sprite>("StageThumbnail/thumbnail_stage_" + stage + "_" + 0);
+        Sprite[] spt = Resources.LoadAll<Sprite>("StageThumbnail/thumbnail_stage_" + stageNumber + "_" + 0);
 
         if (spt != null)
         {

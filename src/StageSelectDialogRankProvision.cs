@@ -65,7 +65,7 @@ public class StageSelectDialogRankProvision : MonoBehaviour {
             scoreA.SetValue(99999);
             scoreB.SetValue(99999);
             scoreC.SetValue(99999);
-            scoreD.SetValue((int)(0));
+            scoreD.SetValue(0);
         }
         // The base dialog's close button stays hidden while this is open. OnFinishOut turns it
         // back on.

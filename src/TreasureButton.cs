@@ -285,7 +285,7 @@ public class TreasureButton : MonoBehaviour {
 		skipButton.SetActive (false);
 
 		// A normalised time past 1 jumps these states to their end, skipping the entry animation.
-		panelAnimator.Play ( "button_in", 0, 98*1.0f);
+		panelAnimator.Play ( "button_in", 0, 98.0f);
 		boxInAnimator.Play ( "treasure_box_in", 0, 80.0f);
 		cameraAnimator.Play ("trasure_cam_find", 0, 120.0f);
 	}
@@ -620,16 +620,6 @@ public class TreasureButton : MonoBehaviour {
 	}
 
 	public void OnClickNextStageButton() {						//次へボタンを押したら
-
-		//ステージクリアボードのIDを取得
-		var idboard = new string[30]{ 
-			"mapData1","mapData2","mapData3","mapData4","mapData5",									
-			"mapData6","mapData7","mapData8","mapData9","mapData10",
-			"mapData11","mapData12","mapData13","mapData14","mapData15",
-			"mapData16","mapData17","mapData18","mapData19","mapData20",
-			"mapData21","mapData22","mapData23","mapData24","mapData25",
-			"mapData26","mapData27","mapData28","mapData29","mapData30"
-		};
 
 		int scenario= 0;
 		int stagenumber = SaveManager.loadSelectedStageNumber ();
