@@ -174,19 +174,19 @@ public class SceneDebugGroomParameter : MonoBehaviour
     {
         NowLoadingSimple.Show();
 
-        AsyncOperation asyncStateKohaneRoom = Application.LoadLevelAsync("SceneShop");
-        asyncStateKohaneRoom.allowSceneActivation = false;
+        AsyncOperation asyncState = Application.LoadLevelAsync("SceneShop");
+        asyncState.allowSceneActivation = false;
 
         // Polls every frame, then holds for one second before activation.
-        while (asyncStateKohaneRoom.progress < 0.9f)
+        while (asyncState.progress < 0.9f)
         {
             yield return null;
         }
         yield return new WaitForSeconds(1f);
-        asyncStateKohaneRoom.allowSceneActivation = true;
+        asyncState.allowSceneActivation = true;
         // Hide is called in the same frame activation is allowed, before the yield below waits for
         // the switch to finish.
         NowLoadingSimple.Hide();
-        yield return asyncStateKohaneRoom;
+        yield return asyncState;
     }
 }

@@ -250,20 +250,20 @@ public class SceneWorld : MonoBehaviour {
 		// 追加。
 		NowLoadingSimple.Show();
 
-		AsyncOperation asyncStateKohaneRoom = Application.LoadLevelAsync("SceneTreasureBox");
+		AsyncOperation asyncState = Application.LoadLevelAsync("SceneTreasureBox");
 		
-		asyncStateKohaneRoom.allowSceneActivation = false;
+		asyncState.allowSceneActivation = false;
 		
-		while (asyncStateKohaneRoom.progress < 0.9f) {
+		while (asyncState.progress < 0.9f) {
 			
 			yield return null;
 		}
 		
 		yield return new WaitForSeconds(2.0f);
-		asyncStateKohaneRoom.allowSceneActivation = true;
+		asyncState.allowSceneActivation = true;
 
 		NowLoadingSimple.Hide();
-		yield return asyncStateKohaneRoom;
+		yield return asyncState;
 	}
 
    
@@ -310,23 +310,23 @@ public class SceneWorld : MonoBehaviour {
 		//追加。
 		NowLoadingSimple.Show ();
 
-		AsyncOperation asyncStateKohaneRoom = Application.LoadLevelAsync ("SceneDebugRoom");
+		AsyncOperation asyncState = Application.LoadLevelAsync ("SceneDebugRoom");
 		
 		// 活動画面に入るか、入らないか。
-		asyncStateKohaneRoom.allowSceneActivation = false;
+		asyncState.allowSceneActivation = false;
 		
-		while (asyncStateKohaneRoom.progress < 0.9f) {
+		while (asyncState.progress < 0.9f) {
 			
 			yield return null;
 		}
 		
 		yield return new WaitForSeconds (1.0f);
-		asyncStateKohaneRoom.allowSceneActivation = true;
+		asyncState.allowSceneActivation = true;
 		
 		
 		// 起動時點で設定変更する。
 		NowLoadingSimple.Hide();
-		yield return asyncStateKohaneRoom;
+		yield return asyncState;
     }
 
 	
@@ -340,23 +340,23 @@ public class SceneWorld : MonoBehaviour {
 		//追加。
 		NowLoadingSimple.Show();
 
-		AsyncOperation asyncStateKohaneRoom = Application.LoadLevelAsync("SceneDebugRoomGroomParameter");
+		AsyncOperation asyncState = Application.LoadLevelAsync("SceneDebugRoomGroomParameter");
 		
 		// 活動画面に入るか、入らないか。
-		asyncStateKohaneRoom.allowSceneActivation = false;
+		asyncState.allowSceneActivation = false;
 		
-		while (asyncStateKohaneRoom.progress < 0.9f) {
+		while (asyncState.progress < 0.9f) {
 			
 			yield return null;
 		}
 		
 		yield return new WaitForSeconds(1.0f);
-		asyncStateKohaneRoom.allowSceneActivation = true;
+		asyncState.allowSceneActivation = true;
 		
 		
 		// 起動時點で設定変更する。
 		NowLoadingSimple.Hide();
-		yield return asyncStateKohaneRoom;
+		yield return asyncState;
 	}
 
 	//とびおっきぃショップを開く
@@ -370,20 +370,20 @@ public class SceneWorld : MonoBehaviour {
 		//追加。
 		NowLoadingSimple.Show ();
 
-		AsyncOperation asyncStateKohaneRoom = Application.LoadLevelAsync("SceneShop");
+		AsyncOperation asyncState = Application.LoadLevelAsync("SceneShop");
 		
 		// 活動画面に入るか、入らないか。
-		asyncStateKohaneRoom.allowSceneActivation = false;
+		asyncState.allowSceneActivation = false;
 		
-		while (asyncStateKohaneRoom.progress < 0.9f) {
+		while (asyncState.progress < 0.9f) {
 			
 			yield return null;
 		}
 		
 		yield return new WaitForSeconds(1.0f);
-		asyncStateKohaneRoom.allowSceneActivation = true;
+		asyncState.allowSceneActivation = true;
 		
-		yield return asyncStateKohaneRoom;
+		yield return asyncState;
 	}
 
 	#endregion

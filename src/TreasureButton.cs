@@ -339,15 +339,15 @@ public class TreasureButton : MonoBehaviour {
 
 		//	選択したステージの数を取得
 		int stagenumber = SaveManager.loadSelectedStageNumber ();
-		var getItemImage = itemRankStar.GetComponent<Image>();
-		var getItemImage2 = getItem.GetComponent<Image>();
-		var getItemImage3 = getItemName.GetComponent<Image>();
-		var getItemImage4 = getCostumeName.GetComponent<Image>();
-		var getItemImage5 = getCostume.GetComponent<Image>();
-		var getItemImage6 = getExpendItemName.GetComponent<Image>();
-		var getItemImage7 = getItemBg.GetComponent<Image>();
-		var getItemImage8 = getItemBg02.GetComponent<Image>();
-		var getItemImage9 = getItemBg03.GetComponent<Image>();
+		var itemRankStarImage = itemRankStar.GetComponent<Image>();
+		var getItemImage = getItem.GetComponent<Image>();
+		var getItemNameImage = getItemName.GetComponent<Image>();
+		var getCostumeNameImage = getCostumeName.GetComponent<Image>();
+		var getCostumeImage = getCostume.GetComponent<Image>();
+		var getExpendItemNameImage = getExpendItemName.GetComponent<Image>();
+		var getItemBgImage = getItemBg.GetComponent<Image>();
+		var getItemBg02Image = getItemBg02.GetComponent<Image>();
+		var getItemBg03Image = getItemBg03.GetComponent<Image>();
 
 		//	チュートリアルの場合は、１のカード
 		if (stagenumber == 0) {
@@ -376,10 +376,10 @@ public class TreasureButton : MonoBehaviour {
 			// LoadAll returns an empty array when nothing matches, so a missing sprite throws at
 			// [0] rather than being skipped.
 			if (iconSprite00 != null) {
-				getItemImage2.sprite = iconSprite00[0];
+				getItemImage.sprite = iconSprite00[0];
 			}
 			if (iconSprite01 != null) {
-				getItemImage3.sprite = iconSprite01[0];
+				getItemNameImage.sprite = iconSprite01[0];
 			}
 			SaveManager.saveGetItemKind (stagenumber, 0);
 			break;
@@ -396,10 +396,10 @@ public class TreasureButton : MonoBehaviour {
 			Sprite[] iconSprite10 = Resources.LoadAll<Sprite> ("Treasure/takarabako_item_" + stagenumber + "_02");
 			Sprite[] iconSprite11 = Resources.LoadAll<Sprite> ("Treasure/ItemName/kohanebox_item_name_" + stagenumber + "_02");
 			if (iconSprite10 != null) {
-				getItemImage2.sprite = iconSprite10[0];
+				getItemImage.sprite = iconSprite10[0];
 			}
 			if (iconSprite11 != null) {
-				getItemImage3.sprite = iconSprite11[0];
+				getItemNameImage.sprite = iconSprite11[0];
 			}
 			SaveManager.saveGetItemKind (stagenumber, 1);
 			break;
@@ -416,10 +416,10 @@ public class TreasureButton : MonoBehaviour {
 			Sprite[] iconSprite20 = Resources.LoadAll<Sprite> ("Treasure/takarabako_item_" + stagenumber + "_03");
 			Sprite[] iconSprite21 = Resources.LoadAll<Sprite> ("Treasure/ItemName/kohanebox_item_name_" + stagenumber + "_03");
 			if (iconSprite20 != null) {
-				getItemImage2.sprite = iconSprite20[0];
+				getItemImage.sprite = iconSprite20[0];
 			}
 			if (iconSprite21 != null) {
-				getItemImage3.sprite = iconSprite21[0];
+				getItemNameImage.sprite = iconSprite21[0];
 			}
 			SaveManager.saveGetItemKind (stagenumber, 2);
 			break;
@@ -450,13 +450,13 @@ public class TreasureButton : MonoBehaviour {
 			SizeChange ();
 
 			if (iconSprite40 != null) {
-				getItemImage2.sprite = iconSprite40 [0];
+				getItemImage.sprite = iconSprite40 [0];
 			}
 			if (iconSprite41 != null) {
-				getItemImage6.sprite = iconSprite41 [0];
+				getExpendItemNameImage.sprite = iconSprite41 [0];
 			}
 			if (iconSprite42 != null) {
-				getItemImage3.sprite = iconSprite42 [0];
+				getItemNameImage.sprite = iconSprite42 [0];
 			}
 			break;
 
@@ -473,10 +473,10 @@ public class TreasureButton : MonoBehaviour {
 			Sprite[] iconSprite50 = Resources.LoadAll<Sprite> ("CostumeIcon/room_costume_icon_" + stageGetCostumeTable [stagenumber]);
 			Sprite[] iconSprite51 = Resources.LoadAll<Sprite> ("CostumeName/room_costume_name_" + stageGetCostumeTable [stagenumber]);
 			if (iconSprite50 != null) {
-				getItemImage5.sprite = iconSprite50[0];
+				getCostumeImage.sprite = iconSprite50[0];
 			}
 			if (iconSprite51 != null) {
-				getItemImage4.sprite = iconSprite51[0];
+				getCostumeNameImage.sprite = iconSprite51[0];
 			}
 			//セーブ処理のほう
 			SaveManager.saveGetCostume (stageGetCostumeTable [stagenumber]);
@@ -491,12 +491,12 @@ public class TreasureButton : MonoBehaviour {
 			if (stagenumber > 0 && stagenumber < 10) {
 				Sprite[] iconSprite60 = Resources.LoadAll<Sprite> ("Treasure/takarabako_item_0" + stagenumber + "_kajitu_01");
 				if (iconSprite60 != null) {
-					getItemImage2.sprite = iconSprite60 [0];
+					getItemImage.sprite = iconSprite60 [0];
 				}
 			} else {
 				Sprite[] iconSprite60 = Resources.LoadAll<Sprite> ("Treasure/takarabako_item_" + stagenumber + "_kajitu_01");
 				if (iconSprite60 != null) {
-					getItemImage2.sprite = iconSprite60 [0];
+					getItemImage.sprite = iconSprite60 [0];
 				}
 			}
 			SaveManager.saveGetItemKind (stagenumber, 0);
@@ -509,16 +509,16 @@ public class TreasureButton : MonoBehaviour {
 			cardcoler = 3;
 		}
 
-		getItemImage.sprite = itemRankSprite[itemRank];
+		itemRankStarImage.sprite = itemRankSprite[itemRank];
 
 		Sprite[] cardSprite = Resources.LoadAll<Sprite>("Treasure/Card/takarabako_popup_mul_0"+ cardcoler );
 		if (cardSprite != null) {
-			getItemImage7.sprite = cardSprite [0];
+			getItemBgImage.sprite = cardSprite [0];
 		}
 
 		Sprite[] cardSprite2 = Resources.LoadAll<Sprite> ("Treasure/Card/takarabako_popup_nml_0"+ cardcoler );
 		if (cardSprite2 != null) {
-			getItemImage8.sprite = cardSprite2 [0];
+			getItemBg02Image.sprite = cardSprite2 [0];
 		}
 
 		// Uses the non-short-circuit |, which is harmless here since both sides are plain
@@ -526,12 +526,12 @@ public class TreasureButton : MonoBehaviour {
 		if (cardcoler == 3 | cardcoler == 4) {
 			Sprite[] cardSprite3 = Resources.LoadAll<Sprite> ("Treasure/Card/takarabako_popup_mul_03");
 			if (cardSprite3 != null) {
-				getItemImage9.sprite = cardSprite3 [0];
+				getItemBg03Image.sprite = cardSprite3 [0];
 			}
 		} else {
 			Sprite[] cardSprite3 = Resources.LoadAll<Sprite> ("Treasure/Card/takarabako_popup_add_com");
 			if (cardSprite3 != null) {
-				getItemImage9.sprite = cardSprite3 [0];
+				getItemBg03Image.sprite = cardSprite3 [0];
 			}
 		}
 

@@ -92,10 +92,10 @@ public class TutorialWindow : MonoBehaviour {
 		}
 
         //シナリオ用画像を開く
-        Sprite[] sprites2 = Resources.LoadAll<Sprite>("Scenario/scenario_0" + num);
+        Sprite[] sprites = Resources.LoadAll<Sprite>("Scenario/scenario_0" + num);
         // Only the first sprite in the sheet is used. The path is "Scenario/scenario_0" plus num,
         // so num 3 gives "Scenario/scenario_03".
-        scenarioImage.sprite = sprites2[0];
+        scenarioImage.sprite = sprites[0];
         scenarioAnimator.SetTrigger("scenario_open");
     }
 

@@ -62,8 +62,8 @@ public class TutorialWindowNextStage : MonoBehaviour {
 		}
 
         //シナリオ用画像を開く
-        Sprite[] sprites2 = Resources.LoadAll<Sprite>("Scenario/scenario_0" + num);
-        scenarioImage.sprite = sprites2[0];
+        Sprite[] sprites = Resources.LoadAll<Sprite>("Scenario/scenario_0" + num);
+        scenarioImage.sprite = sprites[0];
         scenarioAnimator.SetTrigger("scenario_open");
     }
 
